@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class PassengerExitAI : MonoBehaviour {
+	public float speed;
+	public string targetTagName;
+	Transform target;
+	GameObject tempObj;
+	Animator m_animatorObj;
+
+	/// <summary>
+	/// Awake runs before Start, so the speed of 1 is always replaced by 2; the target tag is forced
+	/// to "Hardle".
+	/// </summary>
+	void Awake(){
+		speed = 1f;
+		targetTagName = "Hardle";
+	}
+	void Start () {
+		m_animatorObj = transform.GetChild (0).GetComponent<Animator> ();
+		speed = 2;
+		tempObj = GameObject.FindGameObjectWithTag (targetTagName);
+		target = tempObj.transform;
+		m_animatorObj.SetBool ("IsParked", true);
+	}
+	void Update () {
+		var targetRotation = Quaternion.LookRotation (target.position - transform.position);
+		transform.rotation = Quaternion.Slerp (transform.rotation, targetRotation, Time.deltaTime * 6f);
+		transform.Translate (0, 0, Time.deltaTime * speed);
+		// Calling this every frame reschedules the destroy, so in practice the object vanishes
+		// about 6 s after its last frame, not after the first one.
+		Destroy (this.gameObject, 6f);
+	}
+}
