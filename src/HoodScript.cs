@@ -160,7 +160,6 @@ public class HoodScript : MonoBehaviour{
 			if (raycastObj.currentPassengers >= 1) {
 				endPosition = true;
 			} else {
-				gameOver = true;
 				PlayerPrefs.SetInt ("Earning", 0);
 				PlayerPrefs.SetInt ("Time", 0);
 				PlayerPrefs.SetString ("GameOver", "TimeUp");

@@ -26,8 +26,8 @@ public class PassengerExitAI : MonoBehaviour {
 		var targetRotation = Quaternion.LookRotation (target.position - transform.position);
 		transform.rotation = Quaternion.Slerp (transform.rotation, targetRotation, Time.deltaTime * 6f);
 		transform.Translate (0, 0, Time.deltaTime * speed);
-		// Calling this every frame reschedules the destroy, so in practice the object vanishes
-		// about 6 s after its last frame, not after the first one.
+		// Calling this every frame schedules one more destroy each time; the first of them removes
+		// the object 6 s after its first frame.
 		Destroy (this.gameObject, 6f);
 	}
 }
