@@ -58,7 +58,7 @@ public static class Program
     /// <summary>A tap on the button wired to a script's public method, then one frame.</summary>
     static void Tap(string handler, string[] args)
     {
-        Engine.Starts();
+        Engine.Draw();
         foreach (var script in Engine.Running())
         {
             var method = script.GetType().GetMethod(handler, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
@@ -96,7 +96,7 @@ public static class Program
     /// <summary>Prints each active object under its parent, with what the screen would show of it.</summary>
     static void Show()
     {
-        Engine.Starts();
+        Engine.Draw();
         Console.WriteLine("== " + Application.loadedLevelName);
         foreach (var root in Engine.objects.Where(o => o.transform.parent == null).ToList())
             Show(root.transform, 1);

@@ -22,7 +22,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
         static string pendingScene;
-        static bool loading;
+        static bool loading, drawn;
         internal static int frame;
         internal static double now;
         internal static bool quit;
@@ -66,6 +66,7 @@ namespace UnityEngine
             loading = true;
             scenes[name]();
             loading = false;
+            drawn = false;
             foreach (var o in objects.ToList())
                 AwakeAll(o);
         }
@@ -89,16 +90,11 @@ namespace UnityEngine
 
         internal static List<MonoBehaviour> Running() => behaviours.Where(Live).ToList();
 
-        /// <summary>Start on each running behaviour that has not started: before its first Update, and before the scene is drawn or tapped.</summary>
-        internal static void Starts()
+        /// <summary>Runs a newly loaded scene's first frame, so that it is drawn before it is shown or tapped.</summary>
+        internal static void Draw()
         {
-            List<MonoBehaviour> starting;
-            while ((starting = Running().Where(b => !b.started).ToList()).Count > 0)
-                foreach (var b in starting)
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                }
+            if (!drawn)
+                Frame();
         }
 
         /// <summary>One frame of 1/60 s: Start, triggers, Update, invokes and coroutines, tweens, LateUpdate, destroys, scene load.</summary>
@@ -107,7 +103,13 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = Time.timeScale / 60;
             now += Time.deltaTime;
-            Starts();
+            List<MonoBehaviour> starting;
+            while ((starting = Running().Where(b => !b.started).ToList()).Count > 0)
+                foreach (var b in starting)
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
             Triggers();
             foreach (var b in Running())
                 if (b.started && Live(b))
@@ -130,6 +132,7 @@ namespace UnityEngine
                 destroys.Remove(d);
                 Destroy(d.target);
             }
+            drawn = true;
             if (pendingScene != null)
                 Load(pendingScene);
         }
