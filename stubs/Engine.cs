@@ -21,7 +21,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
-        static string pendingScene;
+        internal static string pendingScene;
         static bool loading, drawn;
         internal static int frame;
         internal static double now;
@@ -54,8 +54,6 @@ namespace UnityEngine
             iTween.pending.Clear();
             pendingScene = null;
         }
-
-        internal static void LoadScene(string name) => pendingScene = name;
 
         /// <summary>Drops the current scene, has the scene's builder make the new one, and wakes it.</summary>
         internal static void Load(string name)
@@ -291,7 +289,7 @@ namespace UnityEngine.SceneManagement
     /// <summary>Loads the named scene at the end of the frame.</summary>
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
-        public static void LoadSceneAsync(string sceneName) => Engine.LoadScene(sceneName);
+        public static void LoadScene(string sceneName) => Engine.pendingScene = sceneName;
+        public static void LoadSceneAsync(string sceneName) => Engine.pendingScene = sceneName;
     }
 }
