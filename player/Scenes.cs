@@ -20,9 +20,9 @@ static class Scenes
         Engine.scenes["Game Over"] = GameOver;
     }
 
-    static GameObject Make(string name, GameObject parent = null, bool active = true, float x = 0, float y = 0)
+    static GameObject Make(string name, GameObject parent = null, bool active = true, float x = 0, float y = 0, string tag = "Untagged")
     {
-        var o = new GameObject(name);
+        var o = new GameObject(name) { tag = tag };
         o.transform.parent = parent?.transform;
         o.transform.localPosition = new Vector3(x, y, 0);
         o.SetActive(active);
@@ -150,8 +150,7 @@ static class Scenes
         var passengers = Make("passengers", group);
         for (int i = 0; i < 2; i++)
         {
-            var passenger = new GameObject($"passenger {i + 1}") { tag = "Passengers" };
-            passenger.transform.parent = passengers.transform;
+            var passenger = Make($"passenger {i + 1}", passengers, tag: "Passengers");
             passenger.transform.position = parking + Quaternion.Euler(0, parkingYaw, 0) * new Vector3(4, 0, 2 * i);
             Box(passenger, false, new Vector3(0.5f, 2, 0.5f), 1);
             passenger.AddComponent<PassengerEnterAI>().targetTagName = "Door";
@@ -163,12 +162,10 @@ static class Scenes
 
     static void Marker(GameObject group, string tag, Vector3 position, float yaw, bool active)
     {
-        var marker = new GameObject(tag) { tag = tag };
-        marker.transform.parent = group.transform;
+        var marker = Make(tag, group, active, tag: tag);
         marker.transform.position = position;
         marker.transform.rotation = Quaternion.Euler(0, yaw, 0);
         Box(marker, true, new Vector3(3, 0.2f, 7));
-        marker.SetActive(active);
     }
 
     static void Box(GameObject o, bool trigger, Vector3 size, float centerY = 0)
@@ -186,8 +183,7 @@ static class Scenes
         vehicle.AddComponent<Rigidbody>();
         Box(vehicle, false, new Vector3(2, 2, 6), 1);
         Make("RayCast", vehicle, y: 1).AddComponent<RayCastControllerScript>();
-        var door = new GameObject("Door") { tag = "Door" };
-        door.transform.parent = vehicle.transform;
+        var door = Make("Door", vehicle, tag: "Door");
         door.transform.localPosition = new Vector3(1.6f, 1, 1);
         Box(door, true, new Vector3(1, 2, 1));
         door.AddComponent<PassengersControllingScript>();
