@@ -67,9 +67,9 @@ public class CarChange : MonoBehaviour
         // button state for an owned vehicle, so the last write wins for the current index.
         setLocks();
         LockFree();
-        // GetKey is true on every frame the key is held, so the dialog tween and the ShowIAS call
-        // are queued repeatedly while Escape stays down.
-        if(Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame Escape goes down, so one press queues the dialog
+        // tween and the ShowIAS call once.
+        if(Input.GetKeyDown(KeyCode.Escape))
         {
             Transparent.SetActive(true);
             iTween.MoveTo(exitDlg, iTween.Hash("x", 0, "easetype", iTween.EaseType.easeInOutBounce, "looptype", iTween.LoopType.none, "islocal", true));
@@ -154,16 +154,15 @@ public class CarChange : MonoBehaviour
 
 
     /// <summary>
-    /// Buys vehicle 2 or 3 with earnings. The balance must be strictly greater than the price, so
-    /// with a price of 300 a balance of exactly 300 is refused and the insufficient-cash panel is
-    /// shown.
+    /// Buys vehicle 2 or 3 with earnings. The balance must be at least the price; otherwise the
+    /// insufficient-cash panel is shown.
     /// </summary>
     void showDialogs()
     {
 
 
 
-        if (activeObjectIdx == 1 && PlayerPrefs.GetInt("TotalEarning") > Vehicle2Price && PlayerPrefs.GetInt("Vehicle2") == 0)
+        if (activeObjectIdx == 1 && PlayerPrefs.GetInt("TotalEarning") >= Vehicle2Price && PlayerPrefs.GetInt("Vehicle2") == 0)
         {
             PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning") - Vehicle2Price);
             PlayerPrefs.SetInt("Vehicle2", 1);
@@ -175,7 +174,7 @@ public class CarChange : MonoBehaviour
 
 
         }
-        else if (activeObjectIdx == 2 && PlayerPrefs.GetInt("TotalEarning") > Vehicle3Price && PlayerPrefs.GetInt("Vehicle3") == 0)
+        else if (activeObjectIdx == 2 && PlayerPrefs.GetInt("TotalEarning") >= Vehicle3Price && PlayerPrefs.GetInt("Vehicle3") == 0)
         {
 
             PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning") - Vehicle3Price);
@@ -366,8 +365,7 @@ public class CarChange : MonoBehaviour
     public void TokkenUnlockFun()
     {
 
-        // Fixed cost of 400 for vehicle 3. Unlike showDialogs, a balance of exactly 400 is
-        // accepted and leaves 0.
+        // Fixed cost of 400 for vehicle 3. A balance of exactly 400 is accepted and leaves 0.
         if (PlayerPrefs.GetInt("TotalEarning") < 400)
         {
 

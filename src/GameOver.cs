@@ -46,8 +46,8 @@ public class GameOver : MonoBehaviour
             source.PlayOneShot(levelCompleteClip, 1f);
 
             // Unlocks the next level only when the finished level is the highest unlocked one, so
-            // replaying an earlier level unlocks nothing.
-            if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level"))
+            // replaying an earlier level unlocks nothing, and 10, the last level, unlocks none.
+            if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level") && PlayerPrefs.GetInt("Level") < 10)
             {
                 PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
             }
@@ -78,10 +78,11 @@ public class GameOver : MonoBehaviour
             GoogleAnalytics.Instance.LogScreen("Skipped = Level " + PlayerPrefs.GetInt("Level"));
             levelSkippedpanel.SetActive(true);
             levelskiptext.text = "You have skiped level# " + levelpref;
-            // A skip always adds one unlocked level, even when the skipped level is below the
-            // highest unlocked one.
-            PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
-        
+            // As for a finished level, only skipping the highest unlocked one unlocks the next.
+            if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level") && PlayerPrefs.GetInt("Level") < 10)
+            {
+                PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
+            }
 
         }
         if (PlayerPrefs.GetString("GameOver") == "Crash")

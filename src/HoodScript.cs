@@ -104,7 +104,9 @@ public class HoodScript : MonoBehaviour{
 						if (gameManagerObj.tempNum != gameManagerObj.childPassengers.Count - 1) {
 							gameManagerObj.tempNum++;
 							gameManagerObj.childPassengers [gameManagerObj.tempNum].SetActive (true);
-						
+							// Runs after tempNum has been incremented, so tempNum - 1 is the group
+							// that was just missed.
+							Invoke ("DisableCurrentChild",3);
 						} else if (gameManagerObj.tempNum == gameManagerObj.childPassengers.Count - 1) {
 							if (raycastObj.currentPassengers == totalPassengers||raycastObj.currentPassengers >= 1) {
 								raycastObj.LevelCompleteCoroutine ();
@@ -114,9 +116,6 @@ public class HoodScript : MonoBehaviour{
 							}
 
 						}
-						// Runs after tempNum has been incremented, so tempNum - 1 is the group
-						// that was just missed.
-						Invoke ("DisableCurrentChild",3);
 						ResetPassengerTimeText ();
 						passengerDropTime.gameObject.SetActive (false);
 						// Clearing picDone stops this branch from firing again on the next frame.
@@ -310,12 +309,13 @@ public class HoodScript : MonoBehaviour{
 		fuelPanel.SetActive (false);
 		AudioListener.volume = 1;
 		fuel.GetComponent<Image> ().fillAmount = 1;
+		fuel.GetComponent<Image> ().color = Color.white;
 	}
 	public void CutXpsForFuel(){
-		// Needs strictly more than 50 XP, so a balance of exactly 50 is refused.
-		if (PlayerPrefs.GetInt ("TotalEarning") > 50) {
+		if (PlayerPrefs.GetInt ("TotalEarning") >= 50) {
 			PlayerPrefs.SetInt ("TotalEarning", PlayerPrefs.GetInt ("TotalEarning") - 50);
 			fuel.GetComponent<Image> ().fillAmount = 1;
+			fuel.GetComponent<Image> ().color = Color.white;
 			Time.timeScale = 1;
 			fuelPanel.SetActive (false);
 			AudioListener.volume = 1;
@@ -324,7 +324,8 @@ public class HoodScript : MonoBehaviour{
 			insufficientCash.gameObject.SetActive (true);
 			insufficientCash.text = "SORRY! NOT ENOUGH XP";
 			// Gives the "not enough XP" message two seconds before Wait flags the level as failed.
-			Invoke ("Wait", 2.0f);
+			// Invoke counts scaled time, and the fuel panel has slowed it, so the delay is scaled too.
+			Invoke ("Wait", 2.0f * Time.timeScale);
 
 		}
 	}

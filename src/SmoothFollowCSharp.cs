@@ -20,7 +20,7 @@ public class SmoothFollowCSharp : MonoBehaviour {
 	
 
 	  void LateUpdate () {
-		target = tempObj.transform;
+		target = tempObj ? tempObj.transform : null;
 		if (!target)
 			return;
 		

@@ -262,7 +262,8 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key) => Engine.held.Contains(key);
+        /// <summary>The player holds a key for one frame, so a held key went down in this frame.</summary>
+        public static bool GetKeyDown(KeyCode key) => Engine.held.Contains(key);
     }
 
     public enum RuntimePlatform { Android }

@@ -38,7 +38,7 @@ public class GameOverTests : Game
         Assert.Contains("crash", Result("Crash", 3, "show"));
         Assert.Equal(1200, PlayerPrefs.GetInt("TotalEarning"));
         Assert.Contains("levelskiptext \"You have skiped level# 2\"", Result("LevelSkipped", 2, "show"));
-        Assert.Equal(4, PlayerPrefs.GetInt("UnlockedLevel"));
+        Assert.Equal(3, PlayerPrefs.GetInt("UnlockedLevel"));
     }
 
     [Fact]

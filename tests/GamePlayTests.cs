@@ -30,6 +30,7 @@ public class GamePlayTests : Game
         Assert.DoesNotContain("BloomOptimized off", screen);
         Assert.Contains("New(Clone) [IAS]", screen);
         Assert.Contains("Main Camera [MainCamera] at (0, 1.5, 24)", Play(null, "drive 0 30 0", "wait 4", "show"));
+        Assert.DoesNotContain("SmoothFollowCSharp", Level(1, 0, "wait 1"));
     }
 
     [Fact]
@@ -99,7 +100,7 @@ public class GamePlayTests : Game
     {
         var screen = Level(1, 1, "wait 209", "tap WatchAdForFuel", "show");
         Assert.Contains("ad: interstitial", screen);
-        Assert.Contains("fuel fill 1 red", screen);
+        Assert.Contains("fuel fill 1\n", screen);
         Assert.Contains("timeText \" 1:31\"", screen);
         screen = Play(null, "wait 82", "show");
         Assert.Contains("timeText \" 09 Sec\" red scale (1.5, 1.5, 1)", screen);
@@ -114,7 +115,7 @@ public class GamePlayTests : Game
     [Fact]
     public void FuelDrainsAndIsBoughtBackWithXp()
     {
-        PlayerPrefs.SetInt("TotalEarning", 51);
+        PlayerPrefs.SetInt("TotalEarning", 50);
         Assert.Contains("fuel fill 0.498 yellow", Level(1, 1, "wait 104.5", "show"));
         var screen = Play(null, "wait 52", "show");
         Assert.Contains("fuel fill 0.249 red", screen);
@@ -124,21 +125,21 @@ public class GamePlayTests : Game
         Assert.DoesNotContain("sound: horn", screen);
         Assert.Contains("timeText \" 1:31\"", Play(null, "wait 5", "show"));
         screen = Play(null, "tap CutXpsForFuel", "wait 1", "show");
-        Assert.Equal(1, PlayerPrefs.GetInt("TotalEarning"));
-        Assert.Contains("fuel fill 0.995 red", screen);
+        Assert.Equal(0, PlayerPrefs.GetInt("TotalEarning"));
+        Assert.Contains("fuel fill 0.995\n", screen);
         Assert.Contains("timeText \" 1:30\"", screen);
         Assert.DoesNotContain("fuelPanel", screen);
     }
 
     [Fact]
-    public void FuelForXpNeedsMoreThan50AndFailsTheLevelWithout()
+    public void FuelForXpNeeds50AndFailsTheLevelTwoSecondsWithout()
     {
-        PlayerPrefs.SetInt("TotalEarning", 50);
+        PlayerPrefs.SetInt("TotalEarning", 49);
         var screen = Level(1, 1, "wait 209", "tap CutXpsForFuel", "show");
         Assert.Contains("insufficientCash \"SORRY! NOT ENOUGH XP\"", screen);
-        Assert.Equal(50, PlayerPrefs.GetInt("TotalEarning"));
-        Assert.DoesNotContain("scene: Game Over", Play(null, "wait 1990"));
-        Assert.Contains("scene: Game Over", Play(null, "wait 20"));
+        Assert.Equal(49, PlayerPrefs.GetInt("TotalEarning"));
+        Assert.DoesNotContain("scene: Game Over", Play(null, "wait 1.9"));
+        Assert.Contains("scene: Game Over", Play(null, "wait 0.2"));
         Assert.Equal("Crash", PlayerPrefs.GetString("GameOver"));
     }
 

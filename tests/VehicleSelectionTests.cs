@@ -30,26 +30,25 @@ public class VehicleSelectionTests : Game
     [Fact]
     public void BuyWithXpMarksTheVehicleOwned()
     {
-        PlayerPrefs.SetInt("TotalEarning", 301);
+        PlayerPrefs.SetInt("TotalEarning", 300);
         var screen = Play("Vehicle Selection", "tap RightFun", "tap BuyFun", "show");
         Assert.Equal(1, PlayerPrefs.GetInt("Vehicle2"));
-        Assert.Contains("totalEarningTxt \"1 XP\"", screen);
+        Assert.Contains("totalEarningTxt \"0 XP\"", screen);
         Assert.Contains("price \"Owned\"", screen);
         Assert.Contains("playbtn", screen);
     }
 
     [Fact]
-    public void PricesMustBeBeatenWhileTheTokenUnlockTakesExactly400()
+    public void PricesMustBeMetAndTheTokenUnlockTakesExactly400()
     {
-        PlayerPrefs.SetInt("TotalEarning", 300);
+        PlayerPrefs.SetInt("TotalEarning", 299);
         var refused = Play("Vehicle Selection", "tap RightFun", "tap BuyFun", "wait 1", "show");
         Assert.Equal(0, PlayerPrefs.GetInt("Vehicle2"));
         Assert.Contains("insuficientCash\n", refused.Replace("\r", ""));
         Assert.Contains("insuficientCash at (-1000, 0, 0)", Play(null, "wait 3", "show"));
-        PlayerPrefs.SetInt("TotalEarning", 400);
+        PlayerPrefs.SetInt("TotalEarning", 399);
         Play(null, "tap RightFun", "tap BuyFun");
         Assert.Equal(0, PlayerPrefs.GetInt("Vehicle3"));
-        PlayerPrefs.SetInt("TotalEarning", 399);
         Play(null, "tap TokkenUnlockFun");
         Assert.Equal(0, PlayerPrefs.GetInt("Vehicle3"));
         PlayerPrefs.SetInt("TotalEarning", 400);
