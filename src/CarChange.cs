@@ -43,7 +43,7 @@ public class CarChange : MonoBehaviour
         GoogleAnalytics.Instance.LogScreen(Application.loadedLevelName);
         AudioListener.volume = 1;
         source = GetComponent<AudioSource>();
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Time.timeScale = 1;
 
         isLocked = false;

@@ -300,7 +300,7 @@ public class HoodScript : MonoBehaviour{
 	}
 	public void ResetPassengerTimeText(){
 		passengerDropTime.transform.GetChild (0).GetComponent<Text> ().color = Color.green;
-		passengerDropTime.transform.GetChild (0).localScale = new Vector3 (1, 1, 1);
+		passengerDropTime.transform.GetChild (0).localScale = Vector3.one;
 		iTween.Stop (passengerDropTime.transform.GetChild (0).gameObject);
 	}
 	public void WatchAdForFuel(){

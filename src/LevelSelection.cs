@@ -63,7 +63,7 @@ public class LevelSelection : MonoBehaviour {
 	void unlockLevels(int num){
 		// num must not exceed levelButton.Length, or the loop throws IndexOutOfRange.
 		for(int i = 0; i < num ; i++){
-			levelButton [i].transform.GetComponent<Image> ().color = new Color (1f, 1f, 1f,1f);
+			levelButton [i].transform.GetComponent<Image> ().color = Color.white;
 
 		}
 	}

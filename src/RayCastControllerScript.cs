@@ -33,7 +33,7 @@ public class RayCastControllerScript : MonoBehaviour {
 					hoodObj.passengerDropTime.gameObject.SetActive (true);
 					// Assumes the destination marker is child index 2 of the parking marker's
 					// parent.
-					EnableEndPositions (hit.collider.transform.parent as Transform);
+					EnableEndPositions (hit.collider.transform.parent);
 					// Hiding the marker keeps the pickup from firing again on later frames.
 					hit.collider.gameObject.SetActive (false);
 					// A kinematic trigger holds the vehicle in place for the 7 s boarding pause,
