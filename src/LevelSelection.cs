@@ -10,7 +10,6 @@ public class LevelSelection : MonoBehaviour {
 	public GameObject loading;
 	public int pageNo;
 	AudioSource source;
-	Camera mainCamera;
 	int unlockLevelNum;
 	public AudioClip click;
 	public GameObject leftbtn;
@@ -21,8 +20,7 @@ public class LevelSelection : MonoBehaviour {
 	void Start () {
         GoogleAnalytics.Instance.LogScreen(Application.loadedLevelName);
 
-		mainCamera = Camera.main;
-		source = mainCamera.GetComponent<AudioSource>();
+		source = Camera.main.GetComponent<AudioSource>();
 		// A missing "UnlockedLevel" key reads as 0; seeding it with 1 keeps the first level
 		// playable.
 		if (PlayerPrefs.GetInt ("UnlockedLevel") == 0) {

@@ -4,7 +4,6 @@ public class PassengerExitAI : MonoBehaviour {
 	public float speed;
 	public string targetTagName;
 	Transform target;
-	GameObject tempObj;
 	Animator m_animatorObj;
 
 	/// <summary>
@@ -18,8 +17,7 @@ public class PassengerExitAI : MonoBehaviour {
 	void Start () {
 		m_animatorObj = transform.GetChild (0).GetComponent<Animator> ();
 		speed = 2;
-		tempObj = GameObject.FindGameObjectWithTag (targetTagName);
-		target = tempObj.transform;
+		target = GameObject.FindGameObjectWithTag (targetTagName).transform;
 		m_animatorObj.SetBool ("IsParked", true);
 	}
 	void Update () {
