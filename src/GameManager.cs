@@ -22,7 +22,7 @@ public class GameManager : MonoBehaviour
     public GameObject Vehicle;
 
     [HideInInspector]
-    public int tempNum;
+    public int currentGroup;
     int levelpref;
     GameObject currentLevel;
 
@@ -82,8 +82,8 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
-        tempNum = 0;
+        currentGroup = 0;
         // Requires the current parking spot to have at least one child.
-        childPassengers[tempNum].SetActive(true);
+        childPassengers[currentGroup].SetActive(true);
     }
 }

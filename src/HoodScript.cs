@@ -101,13 +101,13 @@ public class HoodScript : MonoBehaviour{
 						// Passenger missed: move on to the next passenger group. On the last
 						// group, the level still completes if at least one passenger was
 						// delivered.
-						if (gameManagerObj.tempNum != gameManagerObj.childPassengers.Count - 1) {
-							gameManagerObj.tempNum++;
-							gameManagerObj.childPassengers [gameManagerObj.tempNum].SetActive (true);
-							// Runs after tempNum has been incremented, so tempNum - 1 is the group
+						if (gameManagerObj.currentGroup != gameManagerObj.childPassengers.Count - 1) {
+							gameManagerObj.currentGroup++;
+							gameManagerObj.childPassengers [gameManagerObj.currentGroup].SetActive (true);
+							// Runs after currentGroup has been incremented, so currentGroup - 1 is the group
 							// that was just missed.
 							Invoke ("DisableCurrentChild",3);
-						} else if (gameManagerObj.tempNum == gameManagerObj.childPassengers.Count - 1) {
+						} else if (gameManagerObj.currentGroup == gameManagerObj.childPassengers.Count - 1) {
 							if (raycastObj.currentPassengers == totalPassengers||raycastObj.currentPassengers >= 1) {
 								raycastObj.LevelCompleteCoroutine ();
 							} else {
@@ -286,7 +286,7 @@ public class HoodScript : MonoBehaviour{
 		StopCoroutine (waitforLevelLoad ());
 	}
 	void DisableCurrentChild(){
-		gameManagerObj.childPassengers [gameManagerObj.tempNum - 1].SetActive (false);
+		gameManagerObj.childPassengers [gameManagerObj.currentGroup - 1].SetActive (false);
 	}
 	public void HornFun(){
 		source.PlayOneShot(hornEffect,1f);

@@ -71,7 +71,7 @@ public class RayCastControllerScript : MonoBehaviour {
 		PlayerPrefs.SetInt ("Earning", PlayerPrefs.GetInt ("Earning") + 100);
 		iTween.MoveTo (hoodObj.dollarSign, iTween.Hash ("y", 0f,"easetype", iTween.EaseType.easeInOutQuad,"looptype", iTween.LoopType.none,"islocal", true));
 		iTween.MoveTo (hoodObj.dollarSign, iTween.Hash ("y", -1000f,"easetype", iTween.EaseType.easeInOutSine,"looptype", iTween.LoopType.none,"islocal", true,"delay",2f));
-		if(gameManagerObj.tempNum == gameManagerObj.childPassengers.Count -1 ) {
+		if(gameManagerObj.currentGroup == gameManagerObj.childPassengers.Count -1 ) {
 			// The level completes after the last group as long as one passenger was delivered. The
 			// totalPassengers comparison never changes that outcome.
 			if (currentPassengers == hoodObj.totalPassengers||currentPassengers >= 1) {
@@ -84,8 +84,8 @@ public class RayCastControllerScript : MonoBehaviour {
 		}
 		else{
 			Invoke("GoodJobFun",3);
-			gameManagerObj.tempNum ++ ;
-			gameManagerObj.childPassengers [gameManagerObj.tempNum].SetActive (true);
+			gameManagerObj.currentGroup ++ ;
+			gameManagerObj.childPassengers [gameManagerObj.currentGroup].SetActive (true);
 			Invoke ("DisableCurrentChild",3);
 		}
 
@@ -96,7 +96,7 @@ public class RayCastControllerScript : MonoBehaviour {
 	}
 	void DisableCurrentChild()
 	{
-		gameManagerObj.childPassengers [gameManagerObj.tempNum - 1].SetActive (false);
+		gameManagerObj.childPassengers [gameManagerObj.currentGroup - 1].SetActive (false);
 	}
 	void GoodJobFun(){
 		iTween.MoveTo (hoodObj.goodJobImage, iTween.Hash ("x", 0f,"easetype", iTween.EaseType.easeInOutQuad,"looptype", iTween.LoopType.none,"islocal", true));
